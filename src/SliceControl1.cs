@@ -49,10 +49,11 @@ public class SliceControl1 : MonoBehaviour {
 		//左手向右滑动
 		if (second.x < first.x) {
 			// Released past the last stop, the strip jumps there at once with no glide, and index
-			// is left unchanged.
+			// becomes that stop.
 			if(second.x < numbers[length - 1])
 			{
 				transform.localPosition = new Vector3(numbers[length - 1],0,0);
+				index = length - 1;
 
 			}
 			else if (second.x > numbers[index + 1] && second.x <= numbers[index]) 
@@ -78,6 +79,7 @@ public class SliceControl1 : MonoBehaviour {
 			if(second.x > numbers[0])
 			{
 				transform.localPosition = new Vector3(numbers[0],0,0);
+				index = 0;
 			}
 			else if (second.x > numbers[index] && second.x <= numbers[index - 1]) 
 			{
