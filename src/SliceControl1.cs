@@ -56,6 +56,11 @@ public class SliceControl1 : MonoBehaviour {
 				index = length - 1;
 
 			}
+			// Pressed before the glide reached the current stop, the strip glides on to it.
+			else if (second.x >= numbers[index])
+			{
+				isStartMoving = true;
+			}
 			else if (second.x > numbers[index + 1] && second.x <= numbers[index]) 
 			{
 				// Travel beyond turnWidth advances index; a shorter drag glides back to the
@@ -80,6 +85,10 @@ public class SliceControl1 : MonoBehaviour {
 			{
 				transform.localPosition = new Vector3(numbers[0],0,0);
 				index = 0;
+			}
+			else if (second.x <= numbers[index])
+			{
+				isStartMoving = true;
 			}
 			else if (second.x > numbers[index] && second.x <= numbers[index - 1]) 
 			{

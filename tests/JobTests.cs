@@ -136,6 +136,26 @@ public class JobTests
     }
 
     [Fact]
+    public void StripWithAnyStopsGlidesOnToAnEndWhenAPressStopsTheGlideShortOfIt()
+    {
+        var host = Open();
+        host.Run("swipe B -9000");
+        host.Run("swipe B -5000");
+        host.Run("wait 1");
+        host.Run("swipe B -4500");
+        Assert.Contains("Canvas/StripB pos(-4875, 0, 0)", host.Run("wait 0.1"));
+        host.Run("swipe B -4900");
+        Assert.Contains("Canvas/StripB pos(-5760, 0, 0)", host.Run("wait 1"));
+        host.Run("swipe B 100");
+        host.Run("swipe B -700");
+        host.Run("wait 1");
+        host.Run("swipe B -1300");
+        Assert.Contains("Canvas/StripB pos(-925, 0, 0)", host.Run("wait 0.1"));
+        host.Run("swipe B -900");
+        Assert.Contains("Canvas/StripB pos(0, 0, 0)", host.Run("wait 1"));
+    }
+
+    [Fact]
     public void ScreenshotHoldsTheLogoAndNoButtonsWhichReturnAfterHalfASecond()
     {
         var host = Open();
