@@ -92,7 +92,7 @@ public class MyTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
         }
         else
         {
-            mCreatedGameObject = GameObject.Instantiate (prefab) as GameObject;
+            mCreatedGameObject = GameObject.Instantiate (prefab);
         }
         // Reattach to the marker on every detection, because OnTrackingLost moves the model under
         // parent.

@@ -76,7 +76,7 @@ public class MyTrackableEventHandler1 : MonoBehaviour, ITrackableEventHandler
         Resources.UnloadUnusedAssets();
 
         // 创建实例并对齐马克点
-        GameObject mCreatedGameObject = Instantiate(prefab) as GameObject;
+        GameObject mCreatedGameObject = Instantiate(prefab);
         mCreatedGameObject.transform.parent = transform;
         // Z stays 0, rotation is only about Y, and the scale is uniform.
         mCreatedGameObject.transform.localPosition = new Vector3(foundPositionX, foundPositionY, 0);

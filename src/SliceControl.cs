@@ -28,14 +28,7 @@ public class SliceControl : MonoBehaviour {
 	//当鼠标第一次点击的时候执行(不是鼠标点下去的一瞬间，感觉反应有点慢)
 	public void RespondMouseDown()
 	{
-		bool _mouseDown = true;
-
-		if (_mouseDown == true)
-		{
-			first = transform.localPosition;
-
-			_mouseDown = false; 
-		}
+		first = transform.localPosition;
 	}
 	
 	//当鼠标抬起的时候执行（也就是放开鼠标按键的一瞬间）
