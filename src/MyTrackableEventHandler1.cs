@@ -64,10 +64,10 @@ public class MyTrackableEventHandler1 : MonoBehaviour, ITrackableEventHandler
     void OnTrackingFound()
     {
         // 删除马克点上的全部子物体
-        TrackObject[] mCreatedGameObjects = GameObject.FindObjectsOfType<TrackObject>();
+        TrackObject[] trackObjects = GameObject.FindObjectsOfType<TrackObject>();
         // This searches the whole scene, not just this marker. Any model left behind by another
         // marker is removed, so only one model exists at a time.
-        foreach (TrackObject t in mCreatedGameObjects)
+        foreach (TrackObject t in trackObjects)
         {
             Destroy(t.gameObject);
         }
@@ -88,13 +88,13 @@ public class MyTrackableEventHandler1 : MonoBehaviour, ITrackableEventHandler
     {
         // This only finds a model still under this marker. Once it has been moved to parent, a
         // repeated lost event does nothing.
-        TrackObject go = GetComponentInChildren<TrackObject>();
-        if (go != null)
+        TrackObject trackObject = GetComponentInChildren<TrackObject>();
+        if (trackObject != null)
         {
-            go.transform.parent = parent;
-            go.transform.localPosition = new Vector3(go.lostPositionX, go.lostPositionY, go.lostPositionZ);
-            go.transform.localEulerAngles = new Vector3(0, go.lostRotationY, 0);
-            go.transform.localScale = go.lostScale * Vector3.one;
+            trackObject.transform.parent = parent;
+            trackObject.transform.localPosition = new Vector3(trackObject.lostPositionX, trackObject.lostPositionY, trackObject.lostPositionZ);
+            trackObject.transform.localEulerAngles = new Vector3(0, trackObject.lostRotationY, 0);
+            trackObject.transform.localScale = trackObject.lostScale * Vector3.one;
 
             // These only raise flags. Each zoom script resizes its particles from the new model
             // scale on its next Update. Only the first instance of each type that is found gets

@@ -5,14 +5,14 @@ public class WaterScaleZoom : MonoBehaviour {
 	[HideInInspector]
 	public bool zoomParticleScale = false;
 
-	ParticleSystem.MainModule mm;
+	ParticleSystem.MainModule mainModule;
 
 	private float selfLocalScale;
 	private float parentLocalScale;
 	
 	void Start () {
 
-		mm = GetComponent<ParticleSystem>().main;
+		mainModule = GetComponent<ParticleSystem>().main;
 
 		selfLocalScale = transform.localScale.x;
 	}
