@@ -22,7 +22,7 @@ public class MyTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
     public GameObject prefab;
     public Transform parent;
 
-    #region UNTIY_MONOBEHAVIOUR_METHODS
+    #region UNITY_MONOBEHAVIOUR_METHODS
 
     void Start()
     {
@@ -42,7 +42,7 @@ public class MyTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
         }
     }
 
-    #endregion // UNTIY_MONOBEHAVIOUR_METHODS
+    #endregion // UNITY_MONOBEHAVIOUR_METHODS
 
     #region PUBLIC_METHODS
 

@@ -21,7 +21,7 @@ public class MyTrackableEventHandler1 : MonoBehaviour, ITrackableEventHandler
     public float foundRotationY;
     public float foundScale;
 
-    #region UNTIY_MONOBEHAVIOUR_METHODS
+    #region UNITY_MONOBEHAVIOUR_METHODS
 
     void Start()
     {
@@ -37,7 +37,7 @@ public class MyTrackableEventHandler1 : MonoBehaviour, ITrackableEventHandler
         }
     }
 
-    #endregion // UNTIY_MONOBEHAVIOUR_METHODS
+    #endregion // UNITY_MONOBEHAVIOUR_METHODS
 
     #region PUBLIC_METHODS
 
